@@ -43,7 +43,7 @@ namespace UBT
         /// <summary>
         /// Indicates whether the algorithm is iterating
         /// </summary>
-        private bool runSync;
+        private volatile bool runSync;
 
         /// <summary>
         /// Current function data position
@@ -53,7 +53,7 @@ namespace UBT
         /// <summary>
         /// Used to synchronize iteration
         /// </summary>
-        private bool iterSync;
+        private readonly object iterSync = new object();
         
         public NonLinearDistribution()
         {
@@ -141,6 +141,15 @@ namespace UBT
                 currentPos = funcData.Length - 1;
         }
 
+        /// <summary>
+        /// Closes this iterator and stops its timer
+        /// </summary>
+        public override void Close()
+        {
+            base.Close();
+            funcTimer.Close();
+        }
+
         private void FuncTimerTick(object obj, EventArgs args)
         {
             // Stops the timer once the end in the current direction is reached. A later RunToX1 or
@@ -148,6 +157,10 @@ namespace UBT
             if (!DoIteration())
             {
                 funcTimer.Stop();
+                // RunToX1 or RunToX2 may have turned the direction and started the timer just
+                // before this Stop, so a step in the new direction starts it again.
+                if (DoIteration())
+                    funcTimer.Start();
             }
         }
 
@@ -157,35 +170,33 @@ namespace UBT
         /// </summary>
         private bool DoIteration()
         {
-            while (runSync || iterSync) ; // We must not actually enter the critical section
+            while (runSync) ; // We must not actually enter the critical section
 
-            // Guards the position update. The tick is raised after the flag is cleared, so a slow
-            // handler does not hold other iterations back.
-            iterSync = true;
-            if (runToX2)
+            // Guards the position update and the tick. Ticks can overlap on pool threads, so each
+            // step is raised once, in order, after the previous one is handled.
+            lock (iterSync)
             {
-                // Stays within the array: the position never passes the last index, or index 0
-                // when going the other way.
-                if (currentPos >= funcData.Length - 1) // We reached the final position
+                if (runToX2)
                 {
-                    iterSync = false;
-                    return false;
+                    // Stays within the array: the position never passes the last index, or index 0
+                    // when going the other way.
+                    if (currentPos >= funcData.Length - 1) // We reached the final position
+                    {
+                        return false;
+                    }
+                    currentPos++;
                 }
-                currentPos++;
-            }
-            else //Run to x1
-            {
-                if (currentPos <= 0) // We reached the final position
+                else //Run to x1
                 {
-                    iterSync = false;
-                    return false;
+                    if (currentPos <= 0) // We reached the final position
+                    {
+                        return false;
+                    }
+                    currentPos--;
                 }
-                currentPos--;
+
+                RaiseTick(funcData[currentPos]);
             }
-
-            iterSync = false;
-
-            RaiseTick(funcData[currentPos]);
 
             return true;
         }

@@ -35,6 +35,41 @@ namespace UBT.Tests
         }
 
         [Fact]
+        public void SlowTickHandlerGetsStepsOneAtATimeInOrder()
+        {
+            // The handler takes longer than the 50 ms interval, so the timer elapses again while
+            // it runs.
+            Distribution dist = new LinearDistributionFunction().GetDistribution(0.05F, 1F, 600);
+            var ticks = new List<float>();
+            int inside = 0;
+            bool overlapped = false;
+            dist.Tick += v =>
+            {
+                if (System.Threading.Interlocked.Increment(ref inside) > 1)
+                    overlapped = true;
+                System.Threading.Thread.Sleep(80);
+                lock (ticks) ticks.Add(v);
+                System.Threading.Interlocked.Decrement(ref inside);
+            };
+            dist.Setup(false);
+
+            dist.RunToX1();
+            DateTime limit = DateTime.Now.AddSeconds(10);
+            while (ticks.Count < 11 && DateTime.Now < limit)
+                System.Threading.Thread.Sleep(10);
+            System.Threading.Thread.Sleep(300);
+            dist.Close();
+
+            lock (ticks)
+            {
+                Assert.False(overlapped);
+                Assert.Equal(11, ticks.Count);
+                for (int i = 0; i < ticks.Count; i++)
+                    Assert.Equal(1F - 0.95F * (i + 1) / 11, ticks[i], 4);
+            }
+        }
+
+        [Fact]
         public void InstantRaisesTickOnlyOnChange()
         {
             Distribution dist = new InstantDistributionFunction().GetDistribution(0.05F, 1F, 600);
