@@ -10,7 +10,7 @@ namespace UBT
         {
             // Steps the same way as Linear, but the mapping squares its input, so 0.5 becomes
             // 0.25.
-            return new NonLinearDistribution() { X1Value = x1Value, X2Value = x2Value, DurationMS = duration, TotalSteps = duration / 50, Mapping = (x, count) => x * x };
+            return new NonLinearDistribution() { X1Value = x1Value, X2Value = x2Value, DurationMS = duration, TotalSteps = duration / CommonSettings.DefaultTickInterval, Mapping = (x, count) => x * x };
         }
 
         public override string ToString()

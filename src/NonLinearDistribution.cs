@@ -115,11 +115,11 @@ namespace UBT
             funcTimer.Interval = Convert.ToInt32(DurationMS / totalSteps);
             var func = Mapping;
             // Samples x over [0, 2). For example, 4 steps give 0, 0.5, 1 and 1.5.
-            float pStep = (2F / (float)totalSteps);
+            float pStep = (CommonSettings.DistrFuncHi / (float)totalSteps);
             var funcDat = new float[totalSteps];
 
             for (int i = 0; i < totalSteps; i++ )
-                funcDat[i] = func(0F + ((float)i * pStep), totalSteps);
+                funcDat[i] = func(CommonSettings.DistrFuncLow + ((float)i * pStep), totalSteps);
 
             float funcMinScale = funcDat.Min();
             float funcMaxScale = funcDat.Max();

@@ -70,8 +70,8 @@ namespace UBT
             // Runs after LoadConfig so the distribution is built from the loaded duration and
             // function.
             InitBT();
-            BindConsoleCommand("ubt", ShowConfigWindow, "- Configures " + CommonSettings.AssemblyTitle + " preferences");
-            Game.Console.Print(string.Format("{0} version {1} loaded, type \"{2}\" into console to launch config window", CommonSettings.AssemblyTitle, CommonSettings.AssemblyVersion, "ubt"));
+            BindConsoleCommand(CommonSettings.ConsoleConfigCommand, ShowConfigWindow, "- Configures " + CommonSettings.AssemblyTitle + " preferences");
+            Game.Console.Print(string.Format("{0} version {1} loaded, type \"{2}\" into console to launch config window", CommonSettings.AssemblyTitle, CommonSettings.AssemblyVersion, CommonSettings.ConsoleConfigCommand));
         }
 
         void ShowConfigWindow(ParameterCollection Parameter)
@@ -122,7 +122,7 @@ namespace UBT
             // X1 is 0.05 (slowed time) and X2 is 1 (normal speed). RunToX1 engages bullet time and
             // RunToX2 restores it.
             timeFunc = prefs.DistributionFunction
-            	.GetDistribution(0.05F, 1F, prefs.BTFunctionDuration);
+            	.GetDistribution(CommonSettings.BTlow, CommonSettings.BThi, prefs.BTFunctionDuration);
             timeFunc.Tick += (timeValue) => { Game.TimeScale = timeValue; };
             // false starts at the X2 end, which is normal speed.
             timeFunc.Setup(false);
