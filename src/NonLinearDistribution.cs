@@ -112,14 +112,13 @@ namespace UBT
             // Integer division. For example, 1000 ms over 30 steps gives a 33 ms interval.
             // TotalSteps must be above 0, and DurationMS must be at least TotalSteps, because the
             // timer rejects an interval of 0.
-            funcTimer.Interval = Convert.ToInt32(DurationMS / totalSteps);
-            var func = Mapping;
+            funcTimer.Interval = DurationMS / totalSteps;
             // Samples x over [0, 2). For example, 4 steps give 0, 0.5, 1 and 1.5.
-            float pStep = (CommonSettings.DistrFuncHi / (float)totalSteps);
+            float pStep = (CommonSettings.DistrFuncHi / totalSteps);
             var funcDat = new float[totalSteps];
 
             for (int i = 0; i < totalSteps; i++ )
-                funcDat[i] = func(CommonSettings.DistrFuncLow + ((float)i * pStep), totalSteps);
+                funcDat[i] = Mapping(CommonSettings.DistrFuncLow + (i * pStep), totalSteps);
 
             float funcMinScale = funcDat.Min();
             float funcMaxScale = funcDat.Max();

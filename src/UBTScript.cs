@@ -99,16 +99,13 @@ namespace UBT
         
         private void LoadConfig()
         {
-            var oldPrefs = prefs;
             try
             {
                 prefs = UBTUserPreferences.LoadFromGameSettings(this);
             }
             catch(Exception ex)
             {
-                // A failed load keeps the defaults created in the constructor instead of leaving
-                // prefs null.
-                prefs = oldPrefs;
+                // A failed load leaves prefs holding the defaults created in the constructor.
                 Game.Console.Print(CommonSettings.AssemblyTitle + ": Error loading settings: " + ex.Message);
             }
         }
