@@ -61,7 +61,7 @@ namespace UBT
             // throws.
             prefs = new UBTUserPreferences();
 			LoadConfig();
-            KeyDown += MyBt_KeyDown;
+            KeyDown += UBTScript_KeyDown;
             // Load() reads both sounds up front, so the first Play does not wait on loading.
             btEnterSound = new SoundPlayer(UBT.Properties.Resources.enter);
             btExitSound = new SoundPlayer(UBT.Properties.Resources.exit);
@@ -74,7 +74,7 @@ namespace UBT
             Game.Console.Print(string.Format("{0} version {1} loaded, type \"{2}\" into console to launch config window", CommonSettings.AssemblyTitle, CommonSettings.AssemblyVersion, CommonSettings.ConsoleConfigCommand));
         }
 
-        void ShowConfigWindow(ParameterCollection Parameter)
+        void ShowConfigWindow(ParameterCollection parameters)
         {
             using (var win = new ConfigWindow{UserPreferences = this.prefs})
             {
@@ -172,7 +172,7 @@ namespace UBT
         /// </summary>
         /// <param name="sender">Sender object</param>
         /// <param name="e">Key event</param>
-        private void MyBt_KeyDown(object sender, GTA.KeyEventArgs e)
+        private void UBTScript_KeyDown(object sender, GTA.KeyEventArgs e)
         {
             // The engage key is tested first, so if both keys are the same, only EngageBT runs.
             if (e.Key == prefs.EngageKey.Key)
